@@ -343,6 +343,7 @@ public partial class Reports_TodaysPortfolio : BasePage
     #region Rounding Off to decimal places
     public void ChangeDecimalPlaces(Label LabelToChange, ref double Value)
     {
+        Value = Math.Round(Value, 2, MidpointRounding.AwayFromZero);
     }
 
     #endregion

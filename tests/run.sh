@@ -70,10 +70,18 @@ disclaimer() {
     expect '<h1>Disclaimer</h1>'
 }
 
+# Rows shown as 20.01, 10.01 and 10.01 (20.013, 10.006, 10.007) add up to the footer as shown.
+footer_sums_shown_figures() {
+    trades "1,1,'XXX','B',1,10.006,CURRENT_DATE" "1,1,'YYY','B',1,10.006,CURRENT_DATE"
+    open
+    expect '>Total<.*<b>40.02</b><br/>20.02<.*<b>20.02</b>'
+}
+
 run open_framed
 run open_popup
 run no_positions
 run disclaimer
+run footer_sums_shown_figures
 rm -rf "$T"
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
