@@ -48,7 +48,7 @@
                 </Columns>
             </asp:GridView>
         </div>
-        <asp:Label ID="NoDataLabel" runat="server" CssClass="fs14" />
+        <asp:Label ID="NoDataLabel" runat="server" CssClass="fs14" EnableViewState="false" />
         <asp:HyperLink ID="lnkDisclaimer" runat="server" Target="_blank" />
     </form>
 </body>

@@ -77,8 +77,8 @@ public partial class Reports_TodaysPortfolio : BasePage
             throw new Exception("TodaysPortfolio",ex);
         }
 
-        // A null table and an empty table are handled the same way, with no grid bind and the
-        // no-data text.
+        // A null table and an empty table are handled the same way, with the grid bound to
+        // nothing and the no-data text.
         if (dtNetPosition!=null && dtNetPosition.Rows.Count > 0)
         {
             GridView1.DataSource = dtNetPosition;
@@ -86,6 +86,8 @@ public partial class Reports_TodaysPortfolio : BasePage
         }
         else
         {
+            GridView1.DataSource = null;
+            GridView1.DataBind();
             NoDataLabel.Text = "No Stocks Available";
         }
         // The scroll handler is attached whether or not any rows were bound.

@@ -77,11 +77,51 @@ footer_sums_shown_figures() {
     expect '>Total<.*<b>40.02</b><br/>20.02<.*<b>20.02</b>'
 }
 
+# A trade entered after the first load shows after refresh, with the totals counted once.
+refresh_reloads() {
+    trades "$BBB"
+    open
+    expect 'color:Red;"><b>-20.00</b>'
+    trades "${AAA[@]}" "$BBB"
+    refresh
+    expect '<td>AAA</td>'
+    expect '>Total<.*>19<.*<b>1980.00</b><br/>1775.00<.*color:Green;"><b>205.00</b>'
+}
+
+# After a refresh the page shows what that load found and only that.
+refresh_shows_only_what_it_found() {
+    trades
+    open
+    trades "$BBB"
+    refresh
+    expect '<td>BBB</td>'
+    refuse 'No Stocks Available'
+    trades
+    refresh
+    expect 'No Stocks Available'
+    refuse 'id="GridView1"'
+}
+
+# A refresh whose read fails answers with the rows it had and logs the failure.
+refresh_failure_is_logged() {
+    trades "$BBB"
+    open
+    local logged=$(grep -c lnkTodaysPortfolio_Click "$LOG" 2>/dev/null)
+    sql "ALTER TABLE trades RENAME TO trades_renamed"
+    refresh
+    sql "ALTER TABLE trades_renamed RENAME TO trades"
+    expect '<td>BBB</td>'
+    [ "$(grep -c lnkTodaysPortfolio_Click "$LOG")" -gt "${logged:-0}" ] || { echo "  nothing logged"; ok=0; }
+}
+
 run open_framed
 run open_popup
 run no_positions
 run disclaimer
 run footer_sums_shown_figures
+run refresh_reloads
+run refresh_shows_only_what_it_found
+run refresh_failure_is_logged
 rm -rf "$T"
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
