@@ -46,8 +46,8 @@ namespace LORVETRO.TradingBL
 
         #region NET POSITION
         /// <summary>
-        /// The net position of the user and group from today's trades, one row a symbol. Exchange and
-        /// symbol "0" mean all; the other filters are not used by the callers and are ignored.
+        /// The net position of the user and group from today's trades, one row a symbol. The page asks
+        /// for all symbols and no holdings, so the other filters are not applied.
         /// </summary>
         public static DataTable GetNetPosition(string omConString, string exchange, string symbol, int userId,
             int groupId, bool withHoldings, string fromDate, string toDate, string ofConString, string segment)
