@@ -111,7 +111,7 @@ public partial class Reports_TodaysPortfolio : BasePage
 
             if (!String.IsNullOrEmpty(LastTradedPriceLabel.Text) && !(Double.IsNaN(Convert.ToDouble(LastTradedPriceLabel.Text))))
             {
-                ((Label)e.Row.FindControl("LastTradedPriceLabel")).Text = Convert.ToDouble(LastTradedPriceLabel.Text).ToString("0.00");
+                LastTradedPriceLabel.Text = Convert.ToDouble(LastTradedPriceLabel.Text).ToString("0.00");
             }
             #endregion 
 
@@ -128,7 +128,7 @@ public partial class Reports_TodaysPortfolio : BasePage
                 AverageBuyPrice = Convert.ToDouble(AverageBuyPriceLabel.Text);
             }
             ChangeDecimalPlaces(AverageBuyPriceLabel, ref AverageBuyPrice);
-            ((Label)e.Row.FindControl("AverageBuyPriceLabel")).Text = Convert.ToDouble(AverageBuyPrice).ToString("0.00");
+            AverageBuyPriceLabel.Text = AverageBuyPrice.ToString("0.00");
             #endregion 
 
             //PercentUnrealizedLabel
@@ -144,7 +144,7 @@ public partial class Reports_TodaysPortfolio : BasePage
                 percentUnrealGLVal = Convert.ToDouble(PercentUnrealGLLabel.Text);
             }
             ChangeDecimalPlaces(PercentUnrealGLLabel, ref percentUnrealGLVal);
-            ((Label)e.Row.FindControl("PercentUnrealizedLabel")).Text = Convert.ToDouble(percentUnrealGLVal).ToString("0.00");
+            PercentUnrealGLLabel.Text = percentUnrealGLVal.ToString("0.00");
             // Per-row percentages are summed here, and the footer percentage comes from the cost
             // and value totals instead.
             totalpercentUnrealGLVal = totalpercentUnrealGLVal + percentUnrealGLVal;
@@ -165,7 +165,7 @@ public partial class Reports_TodaysPortfolio : BasePage
             // keeps the label's existing colour.
             ChangeColor(ActualChangeLabel, ActualChange);
 
-            ((Label)e.Row.FindControl("ActualChangeLabel")).Text = Convert.ToDouble(ActualChange).ToString("0.00");
+            ActualChangeLabel.Text = ActualChange.ToString("0.00");
 
             #endregion
             #region Unrealized Gain Loss
@@ -180,7 +180,7 @@ public partial class Reports_TodaysPortfolio : BasePage
             ChangeDecimalPlaces(UnrealGL, ref GLVal);
             ChangeColor(UnrealGL, GLVal);
             totalGL = totalGL + GLVal;
-            ((Label)e.Row.FindControl("UnrealizedGainLossLabel")).Text = Convert.ToDouble(GLVal).ToString("0.00");
+            UnrealGL.Text = GLVal.ToString("0.00");
             #endregion
             #region QUANTITY
             Label QuantityLabel;
@@ -209,7 +209,7 @@ public partial class Reports_TodaysPortfolio : BasePage
             }
             ChangeDecimalPlaces(CrntMktValueLabel, ref CrntMktVal);
             totalCrntMktVal = totalCrntMktVal + CrntMktVal;
-            ((Label)e.Row.FindControl("CurrentMarketValueLabel")).Text = Convert.ToDouble(CrntMktVal).ToString("0.00");
+            CrntMktValueLabel.Text = CrntMktVal.ToString("0.00");
             #endregion 
 
             #region Investment Cost
@@ -223,7 +223,7 @@ public partial class Reports_TodaysPortfolio : BasePage
             }
             ChangeDecimalPlaces(InvestmentCostLabel, ref InvestmentCost);
             totalInvstCost = totalInvstCost + InvestmentCost;
-            ((Label)e.Row.FindControl("InvestmentCostLabel")).Text = Convert.ToDouble(InvestmentCost).ToString("0.00");
+            InvestmentCostLabel.Text = InvestmentCost.ToString("0.00");
             #endregion
 
             #region Image
