@@ -318,25 +318,21 @@ public partial class Reports_TodaysPortfolio : BasePage
     //CHANGE IMAGE 
     public void ChangeImage(Image ImageToChange, double Value)
     {
-        string ImageURL = String.Empty;
         if (Value < 0)
         {
-            ImageURL = IMAGESFolder + "downarrow.gif";
-            ImageToChange.ImageUrl = ImageURL;
+            ImageToChange.ImageUrl = IMAGESFolder + "downarrow.gif";
             ImageToChange.Visible = true;
         }
         else if (Value > 0)
         {
-            ImageURL = IMAGESFolder + "uparrow.gif";
             ImageToChange.Visible = true;
-            ImageToChange.ImageUrl = ImageURL;
+            ImageToChange.ImageUrl = IMAGESFolder + "uparrow.gif";
         }
         else
         {
 
-            ImageURL = IMAGESFolder + "Aeq.gif";
             ImageToChange.Visible = true;
-            ImageToChange.ImageUrl = ImageURL;
+            ImageToChange.ImageUrl = IMAGESFolder + "Aeq.gif";
         }
 
     }
