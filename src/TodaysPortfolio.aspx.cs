@@ -44,9 +44,9 @@ public partial class Reports_TodaysPortfolio : BasePage
             lnkDisclaimer.NavigateUrl = ConfigManager.PORTFOLIO_DISCLAIMER;
             // The casts expect these buttons to exist in the menu control, and a missing one
             // throws at the CssClass assignment.
-            Button lnkHolding = ((Button)PFMenu.FindControl("lnkHoldingPortfolio"));
-            Button lnkToday = ((Button)PFMenu.FindControl("lnkTodaysPortfolio"));
-            Button lnkCombined = ((Button)PFMenu.FindControl("lnkCombinedPortfolio"));
+            Button lnkHolding = (Button)PFMenu.FindControl("lnkHoldingPortfolio");
+            Button lnkToday = (Button)PFMenu.FindControl("lnkTodaysPortfolio");
+            Button lnkCombined = (Button)PFMenu.FindControl("lnkCombinedPortfolio");
 
             lnkHolding.CssClass = "btn";
             lnkToday.CssClass = "Selectedbtn";
@@ -101,7 +101,7 @@ public partial class Reports_TodaysPortfolio : BasePage
     #region ROW DATABOUND
     protected void GridView1_RowDataBound(Object sender, GridViewRowEventArgs e)
     {
-        if ((e.Row.RowType == DataControlRowType.DataRow))
+        if (e.Row.RowType == DataControlRowType.DataRow)
         {
             #region ROW
             #region LastTradedPrice
@@ -238,7 +238,7 @@ public partial class Reports_TodaysPortfolio : BasePage
 
         // The footer row is bound after every data row, so by now the totals hold the sum of all
         // rows bound in this request.
-        if ((e.Row.RowType == DataControlRowType.Footer))
+        if (e.Row.RowType == DataControlRowType.Footer)
         {
             #region FOOTER
             e.Row.Cells[0].Text = "Total";
@@ -256,7 +256,7 @@ public partial class Reports_TodaysPortfolio : BasePage
             // Comparing the rounded text rather than the raw value keeps the division off any cost
             // that would show as 0.00, so a cost of 0.004 leaves the percentage at 0. With a
             // market value of 1100 and a cost of 1000 the footer shows 10.00 %.
-            if ((totalInvstCost.ToString("0.00"))!="0.00")
+            if (totalInvstCost.ToString("0.00")!="0.00")
             {
                 GLPercentage=((totalCrntMktVal - totalInvstCost)/totalInvstCost)*100;
             }
